@@ -11,6 +11,7 @@ namespace Bravenia.Logic.DiscPreview{
          * Constructor
          **************************************************/
         public DiscPrevieOnlineStill():base(){
+            m_type = SourceType.OnlineStill;
             m_onlineSource = null;   
         }
         

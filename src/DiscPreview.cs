@@ -123,10 +123,14 @@ namespace Bravenia.Logic.DiscPreview
 				if (null == previewData)
 					return null;
 
-				// parts is replaced only when the caller passes a non-null reference. The first
-				// menu folder is assumed to exist; if it does not, the catch returns null.
+				// parts is replaced only when the caller passes a non-null reference, and its
+				// play contents are then filled from the content tray. The first menu folder is
+				// assumed to exist; if it does not, the catch returns null.
 				if (null != parts)
+				{
 					parts = previewData.menuFolderList[0].parts;
+					AnalysisParts(parts);
+				}
 
 				// m_ClickFlag switches the helper methods from filling the menu folder to filling
 				// m_pSubOptionList. It must be reset on every exit so that later non-click

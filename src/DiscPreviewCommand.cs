@@ -8,10 +8,7 @@ namespace Bravenia.Logic.DiscPreview{
     public class DiscPreviewCommand : DiscPreviewUIBinding, IDisposable{
         string m_type;
         string m_caption;
-        /// <summary>
-        /// Only read here. It is never assigned, so NameAndType returns null.
-        /// </summary>
-        ArrayList m_NameAndType;
+        ArrayList m_NameAndType = new ArrayList();
         BitmapSource m_pBitSource;
         DiscPreviewSlideShowInfo m_SliderShow;
         ObservableCollection<PlayContents> m_PlayContentsList;

@@ -1,6 +1,5 @@
 using System.Net.Sockets;
 using Bravenia.Utility;
-using Bravenia.UDE;
 using Bravenia.Logic.DiscPreview;
 
 namespace Bravenia.Logic.DiscPreview

@@ -57,7 +57,7 @@ namespace Bravenia.Logic.DiscPreview
         private ArrayList m_CaptionAndType = null;
 
         // サムネイル
-        private BitmapSource m_pBitSource = null;
+        private BitmapSource m_pBitSource;
 
         // チャプターリスト
         private ObservableCollection<DiscPreviewChapterList> m_ChapterList = null;
