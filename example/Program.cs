@@ -68,6 +68,7 @@ class Program
             {
                 PrintSubOptions(subOptions, 1, true);
                 Console.WriteLine("  image: " + imagePath);
+                PrintParts(parts, 1);
             }
 
             Console.WriteLine("== GetCurrentNodeInfoAsync " + menuFolderId);

@@ -999,12 +999,18 @@ namespace Bravenia.Logic.DiscPreview
 												// Type == "Still"
 												if (0 == string.Compare(m_stillType, previewContents[previewContentIndex].type.Trim()))
 												{
-													// Types other than Movie and Still leave
+													// Types other than Movie, Still and OnlineStill leave
 													// ElementPartsCntDef null. The property assignments
 													// below then throw, and the method returns false for
 													// this part.
 													ElementPartsCntDef = new PartsContenDefStill();
 													((PartsContenDefStill)ElementPartsCntDef).RotatePic = previewContents[previewContentIndex].rotate;
+												}
+												// Type == "OnlineStill"
+												if (0 == string.Compare(m_onlineStillType, previewContents[previewContentIndex].type.Trim()))
+												{
+													ElementPartsCntDef = new PartsContenDefOnlineStill();
+													((PartsContenDefOnlineStill)ElementPartsCntDef).onlineSource = previewContents[previewContentIndex].onlineSource;
 												}
 											}
 											#endregion

@@ -102,9 +102,9 @@ namespace Bravenia.Logic.DiscPreview
         /// 失敗なら「false」</returns>
         public bool AddOptionAndPlayContentsList(ArrayList CmdGroup,ArrayList PlayContentsList)
         {
-            // An empty command group adds nothing and reports failure. Otherwise entry 0 becomes
-            // the command type and entry 1 its caption.
-            if ( 0 < CmdGroup.Count )
+            // A command group without both entries adds nothing and reports failure. Otherwise
+            // entry 0 becomes the command type and entry 1 its caption.
+            if ( 1 < CmdGroup.Count )
             {
                 DiscPreviewCommand Cmd = this.AddCommand(CmdGroup) ;   
                 if ( null == Cmd )
@@ -306,7 +306,7 @@ namespace Bravenia.Logic.DiscPreview
             }
             // Attributes are read by position: 0 is the content ID, 1 the in-point frame, 2 the
             // source path and 3 the playlist ID.
-            if ( 3 > Attributes.Count )
+            if ( 4 > Attributes.Count )
             {
                 return  false ;
             }
@@ -435,6 +435,7 @@ namespace Bravenia.Logic.DiscPreview
             imax = m_SubOptionList.Count ;
             if ( 0 == imax )
             {
+                m_SubOptionList.Add(new DiscPreviewSubOption());
                 m_SubOptionList[0].AddCommand(Cmd) ;
             }
             else if ( 0 < imax )

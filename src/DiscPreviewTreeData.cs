@@ -91,18 +91,17 @@ namespace Bravenia.Logic.DiscPreview
                 }
 
                 // Placement goes to the first collection that exists, in this order: calendar when
-                // the flag is set, otherwise playlist, then map view, then online. It does not
-                // depend on this element's type, so once the playlist collection exists, map-view
-                // folders land there too.
+                // the flag is set, otherwise playlist, then map view, then online. Map-view and
+                // online folders skip the collections before their own.
                 if (m_IsCalender && null != m_MenuFolderCalender)
                 {
                     m_MenuFolderCalender.Add(Element);
                 }
-                else if (!m_IsCalender && null != m_MenuFolderPlayList)
+                else if (!m_IsCalender && null != m_MenuFolderPlayList && m_MapView != Element.MenuFolderType.Trim() && m_OnlinePlayLists != Element.MenuFolderType.Trim())
                 {
                     m_MenuFolderPlayList.Add(Element);
                 }
-                else if (null != m_MenuFolderMapView)
+                else if (null != m_MenuFolderMapView && m_OnlinePlayLists != Element.MenuFolderType.Trim())
                 {
                     m_MenuFolderMapView.Add(Element);
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -132,6 +133,8 @@ public class DiscPreviewTests
             DiscPreviewMenuFolder playLists = tree.MenuFolderList.Single();
             Assert.Equal("PlayLists", playLists.MenuFolderType);
             Assert.Equal("2026", playLists.CalenderList.Single().MenuFolderCaption);
+            Assert.Equal(6, tree.MenuFolderMapView.Single().MenuFolderID);
+            Assert.Equal(7, tree.MenuFolderOnlinePlayLists.Single().MenuFolderID);
 
             DiscPreviewMenuFolder holiday = playLists.MenuFolderList.Single();
             Assert.Equal(4, holiday.MenuFolderID);
@@ -152,6 +155,16 @@ public class DiscPreviewTests
             // The online still is left out of the folder, and the tree goes on.
             Assert.Null(commands[2].PlayContentsList.Single().ContentDef);
         }
+    }
+
+    [Fact]
+    public void DiscPreviewMenuFolder_AddsACommandWithoutSubOptionAndRefusesContentWithoutPlaylist()
+    {
+        var folder = new DiscPreviewMenuFolder();
+        Assert.True(folder.AddOptionAndPlayContentsList(new ArrayList { "PlaybackPlayList", "Play" }, new ArrayList { 10, 0, 1, 0 }));
+        Assert.Equal("Play", folder.SubOptionList.Single().CommandList.Single().CommandCaption);
+
+        Assert.False(folder.AddContenDef("Still", new ArrayList { 200, 0, "photos/beach.jpg" }, new ArrayList(), new ArrayList(), new ArrayList()));
     }
 
     [Fact]
@@ -182,6 +195,8 @@ public class DiscPreviewTests
             // The parts come from the details file and are filled from the content tray.
             Assert.Equal(new uint[] { 100, 200 }, parts.commandData.playCommand.playContents[0].partsContenDef.Select(def => def.ContentID));
             Assert.Equal("music/theme.m4a", parts.partsList[0].commandData.playCommand.slideShow.audioList[0].ContentPath);
+            var partsOnlineStill = Assert.IsType<PartsContenDefOnlineStill>(parts.partsList[1].commandData.playCommand.playContents[0].partsContenDef.Single());
+            Assert.Equal("album-1", partsOnlineStill.onlineSource.playListId);
 
             Assert.Null(preview.GetCurrentNodeInfo(99, ref imagePath, ref errorId, ref errorType, ref parts, DISCTYPE.BDJ));
             Assert.Equal(DiscPreviewErrorType.ASGetDetailsFile, errorType);
