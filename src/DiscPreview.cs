@@ -86,7 +86,7 @@ namespace Bravenia.Logic.DiscPreview
 				ObservableCollection<DiscPreviewSubOption> pSubOptionList = m_pSubOptionList;
 				if (null != pSubOptionList)
 				{
-					IDisposable instance = (object)pSubOptionList as IDisposable;
+					IDisposable instance = pSubOptionList as IDisposable;
 					if (instance != null)
 						instance.Dispose();
 
@@ -170,7 +170,7 @@ namespace Bravenia.Logic.DiscPreview
 				ObservableCollection<DiscPreviewSubOption> pSubOptionList = m_pSubOptionList;
 				if (null != pSubOptionList)
 				{
-					IDisposable instance = (object)pSubOptionList as IDisposable;
+					IDisposable instance = pSubOptionList as IDisposable;
 					if (instance != null)
 						instance.Dispose();
 
@@ -407,16 +407,14 @@ namespace Bravenia.Logic.DiscPreview
 						int temp1 = ElementCmd.slideShow.audioList.Count;
 						for (int index = 0; index < temp1; ++index)
 						{
-							Audio element_Audio = null;
-							element_Audio = ElementCmd.slideShow.audioList[index];
+							Audio element_Audio = ElementCmd.slideShow.audioList[index];
 							// A null audio entry aborts the whole command with false. Audio that
 							// was already added to the slideshow stays in place.
 							if (null == element_Audio)
 								return false;
 
 							// Add Audio
-							string filepath;
-							filepath = FindContentPath(element_Audio.contentID);
+							string filepath = FindContentPath(element_Audio.contentID);
 
 							bool bResAddAudio = false;
 
@@ -664,7 +662,7 @@ namespace Bravenia.Logic.DiscPreview
 				// where AnalysisAndProcessPlayList has just placed the command in click mode.
 				int comarisonResultComm = m_pSubOptionList.Count - 1;
 				int SubOptionCommCnnt = m_pSubOptionList[comarisonResultComm].CommandList.Count;
-				((DiscPreviewCommand) (m_pSubOptionList[comarisonResultComm].CommandList[SubOptionCommCnnt - 1]))
+				m_pSubOptionList[comarisonResultComm].CommandList[SubOptionCommCnnt - 1]
 					.AddContenDef(DiscContenDef, Convert.ToString(Attributes[3]));
 			}
 			catch (System.Exception)
@@ -693,7 +691,7 @@ namespace Bravenia.Logic.DiscPreview
 					// matching contents.
 					Bravenia.Utility.PlayContents playContents = parts.commandData.playCommand.playContents[0];
 					Collection<DiscPreviewContenDef> ArrContensDef = null;
-					ArrayList contenMatch = new ArrayList(new ArrayList());
+					ArrayList contenMatch = new ArrayList();
 					MatchPlayListAndContent(playContents.playlistId, contenMatch);
 
 					int contenMatchCount = contenMatch.Count;
@@ -871,13 +869,13 @@ namespace Bravenia.Logic.DiscPreview
 									// Only the first play contents entry of each command is used.
 									// A command with an empty list throws here, and AddParts
 									// returns false.
-									playContents = ((PlayContents)(discSubCommand.PlayContentsList[0]));
+									playContents = discSubCommand.PlayContentsList[0];
 
 									string CommandType = discSubCommand.CommandType;
 									AddPartsPlayContents(playContents, parts, CommandType);
 									if (null != discSubCommand.SliderShowInfo)
 									{
-										sliderShow = ((DiscPreviewSlideShowInfo)(discSubCommand.SliderShowInfo));
+										sliderShow = discSubCommand.SliderShowInfo;
 
 										AddPartsAudio(sliderShow, parts);
 									}
@@ -904,14 +902,10 @@ namespace Bravenia.Logic.DiscPreview
 		[return: MarshalAs(UnmanagedType.U1)]
 		bool AnalysisParts(Parts parts)
 		{
-			if (null == (object)parts)
+			if (null == parts)
 			{
 				return false;
 			}
-
-			SlideShowInformation pSliderShow = null;
-			IEnumerator<Parts> partsChildren = null;
-			Parts element_Parts = null;
 
 			try
 			{
@@ -920,12 +914,12 @@ namespace Bravenia.Logic.DiscPreview
 				// not on anything here.
 				var currentContentIds = new ArrayList();
 
-				if (null != (object)parts.commandData && null != parts.commandData.playCommand)
+				if (null != parts.commandData && null != parts.commandData.playCommand)
 				{
 					// Acquisition of the Audio data
 					if (null != parts.commandData.playCommand.slideShow)
 					{
-						pSliderShow = parts.commandData.playCommand.slideShow;
+						SlideShowInformation pSliderShow = parts.commandData.playCommand.slideShow;
 
 						// audioList is assumed non-null whenever slideShow is present. If it is
 						// null, the whole part, including its children, returns false.
@@ -980,7 +974,7 @@ namespace Bravenia.Logic.DiscPreview
 
 													// Only chapterList is checked for null here. A null
 													// list inside it throws, which drops this part.
-													if (null != (object)previewContents[previewContentIndex].chapterList)
+													if (null != previewContents[previewContentIndex].chapterList)
 													{
 														int chapterListCount =
 															previewContents[previewContentIndex].chapterList.list.Count;
@@ -1051,21 +1045,10 @@ namespace Bravenia.Logic.DiscPreview
 
 				if (null != parts.partsList)
 				{
-					// The enumerator is disposed in finally so it is released even when a child
-					// analysis throws. Child results are not checked.
-					partsChildren = parts.partsList.GetEnumerator();
-					try
+					// Child results are not checked.
+					foreach (Parts element_Parts in parts.partsList)
 					{
-						while (partsChildren.MoveNext())
-						{
-							element_Parts = partsChildren.Current;
-							AnalysisParts(element_Parts);
-						}
-					}
-					finally
-					{
-						if (partsChildren != null)
-							partsChildren.Dispose();
+						AnalysisParts(element_Parts);
 					}
 				}
 			}
@@ -1094,11 +1077,11 @@ namespace Bravenia.Logic.DiscPreview
 			{
 				try
 				{
-					((IDisposable)this.m_xmlWriter).Dispose();
+					this.m_xmlWriter.Dispose();
 				}
 				finally
 				{
-					((IDisposable)this.m_xmlReader).Dispose();
+					this.m_xmlReader.Dispose();
 				}
 			}
 		}

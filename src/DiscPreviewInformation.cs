@@ -50,7 +50,7 @@ namespace Bravenia.Logic.DiscPreview
                     // list, so callers must not dispose them again.
                     if (null != m_AudioList[i])
                     {
-                        (m_AudioList[i] as IDisposable).Dispose();
+                        m_AudioList[i].Dispose();
                     }
                 }
                 IDisposable disposableList = m_AudioList as IDisposable;
@@ -237,7 +237,7 @@ namespace Bravenia.Logic.DiscPreview
                 {
                     if (null != m_Chapter[i])
                     {
-                        (m_Chapter[i] as IDisposable).Dispose();
+                        m_Chapter[i].Dispose();
                     }
                 }
                 IDisposable disposableList = m_Chapter as IDisposable;
