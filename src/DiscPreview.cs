@@ -368,13 +368,13 @@ namespace Bravenia.Logic.DiscPreview
 						if (false == discPreviewCommand.AddPlayContents(playListData))
 							return false;
 
-						int comarisonResult = m_pSubOptionList.Count;
+						int subOptionCount = m_pSubOptionList.Count;
 
 						// In click mode the command is attached to the last sub option. This
 						// assumes BuildupUIData has already added at least one sub option; if the
 						// list is empty, the index is -1 and the catch makes the method return
 						// false.
-						m_pSubOptionList[comarisonResult - 1].AddCommand(discPreviewCommand);
+						m_pSubOptionList[subOptionCount - 1].AddCommand(discPreviewCommand);
 					}
 				}
 				if (null != ElementCmd.slideShow)
@@ -391,21 +391,21 @@ namespace Bravenia.Logic.DiscPreview
 					else
 					{
 
-						int comarisonResult = m_pSubOptionList.Count - 1;
+						int lastSubOptionIndex = m_pSubOptionList.Count - 1;
 
-						int nSubOptionCommCount = m_pSubOptionList[comarisonResult].CommandList.Count;
+						int nSubOptionCommCount = m_pSubOptionList[lastSubOptionIndex].CommandList.Count;
 
 						// The slideshow is attached to the last command of the last sub option. In
 						// click mode this only works if the playContents branch above has just
 						// added a command; otherwise the index is out of range and the method
 						// returns false.
-						m_pSubOptionList[comarisonResult].CommandList[nSubOptionCommCount - 1].AddSliderShow(playTime, useShuffle);
+						m_pSubOptionList[lastSubOptionIndex].CommandList[nSubOptionCommCount - 1].AddSliderShow(playTime, useShuffle);
 					}
 
 					if (null != ElementCmd.slideShow.audioList)
 					{
-						int temp1 = ElementCmd.slideShow.audioList.Count;
-						for (int index = 0; index < temp1; ++index)
+						int audioListCount = ElementCmd.slideShow.audioList.Count;
+						for (int index = 0; index < audioListCount; ++index)
 						{
 							Audio element_Audio = ElementCmd.slideShow.audioList[index];
 							// A null audio entry aborts the whole command with false. Audio that
@@ -425,11 +425,11 @@ namespace Bravenia.Logic.DiscPreview
 							else
 							{
 
-								int comarisonResult = m_pSubOptionList.Count - 1;
+								int lastSubOptionIndex = m_pSubOptionList.Count - 1;
 
-								int nSubOptionCommCount = m_pSubOptionList[comarisonResult].CommandList.Count;
+								int nSubOptionCommCount = m_pSubOptionList[lastSubOptionIndex].CommandList.Count;
 
-								bResAddAudio = m_pSubOptionList[comarisonResult].CommandList[nSubOptionCommCount - 1].AddAudioToSliderShow(element_Audio.contentID, (UInt64)element_Audio.inPointFrame, (UInt64)element_Audio.outPointFrame, filepath);
+								bResAddAudio = m_pSubOptionList[lastSubOptionIndex].CommandList[nSubOptionCommCount - 1].AddAudioToSliderShow(element_Audio.contentID, (UInt64)element_Audio.inPointFrame, (UInt64)element_Audio.outPointFrame, filepath);
 							}
 
 							if (false == bResAddAudio)
@@ -443,7 +443,7 @@ namespace Bravenia.Logic.DiscPreview
 				{
 					bool bResAddContenDef = true;
 					int playListDataCount = playListData.Count;
-					int comarisonResult = m_previewData.contentTray.contensDef.Count;
+					int contensDefCount = m_previewData.contentTray.contensDef.Count;
 					// Each play content is flattened into playListData as four entries in order:
 					// playlistId, from, count, start. For example, two play contents give 8
 					// entries, and the loop reads playlist ids at indices 0 and 4. The Add order
@@ -460,10 +460,10 @@ namespace Bravenia.Logic.DiscPreview
 
 						for (int contentIndex = 0; contentIndex < contenMatchCount; ++contentIndex)
 						{
-							for (int contenDefCnnt = 0; contenDefCnnt < comarisonResult; ++contenDefCnnt)
+							for (int contenDefIndex = 0; contenDefIndex < contensDefCount; ++contenDefIndex)
 							{
 								// Content-Data
-								if (Convert.ToInt32(contenMatch[contentIndex]) == ElementContensDef[contenDefCnnt].contentID)
+								if (Convert.ToInt32(contenMatch[contentIndex]) == ElementContensDef[contenDefIndex].contentID)
 								{
 									// The positions in contenAtt are read by index in
 									// AddContenDef: 0 content id, 1 in point, 2 source path, 3
@@ -473,70 +473,70 @@ namespace Bravenia.Logic.DiscPreview
 									ArrayList contenAtt = new ArrayList();
 
 									contenAtt.Add(contenMatch[contentIndex]);
-									contenAtt.Add(ElementContensDef[contenDefCnnt].inPointFrame);
-									if (null != ElementContensDef[contenDefCnnt].source)
+									contenAtt.Add(ElementContensDef[contenDefIndex].inPointFrame);
+									if (null != ElementContensDef[contenDefIndex].source)
 									{
-										contenAtt.Add(ElementContensDef[contenDefCnnt].source.filePath);
+										contenAtt.Add(ElementContensDef[contenDefIndex].source.filePath);
 									}
 									else
 									{
 										contenAtt.Add(string.Empty);
 									}
 									contenAtt.Add(playListData[playListIndex]);
-									contenAtt.Add(ElementContensDef[contenDefCnnt].outPointFrame);
-									contenAtt.Add(ElementContensDef[contenDefCnnt].rotate);
-									if (null != ElementContensDef[contenDefCnnt].onlineSource)
+									contenAtt.Add(ElementContensDef[contenDefIndex].outPointFrame);
+									contenAtt.Add(ElementContensDef[contenDefIndex].rotate);
+									if (null != ElementContensDef[contenDefIndex].onlineSource)
 									{
-										contenAtt.Add(ElementContensDef[contenDefCnnt].onlineSource.serviceId);
-										contenAtt.Add(ElementContensDef[contenDefCnnt].onlineSource.playListId);
-										contenAtt.Add(ElementContensDef[contenDefCnnt].onlineSource.index);
+										contenAtt.Add(ElementContensDef[contenDefIndex].onlineSource.serviceId);
+										contenAtt.Add(ElementContensDef[contenDefIndex].onlineSource.playListId);
+										contenAtt.Add(ElementContensDef[contenDefIndex].onlineSource.index);
 									}
 									
 									// Chapters
-									ArrayList ChpterStartFrmae = new ArrayList();
-									if (null != ElementContensDef[contenDefCnnt].chapterList &&
-										null != ElementContensDef[contenDefCnnt].chapterList.list)
+									ArrayList ChapterStartFrame = new ArrayList();
+									if (null != ElementContensDef[contenDefIndex].chapterList &&
+										null != ElementContensDef[contenDefIndex].chapterList.list)
 									{
-										int t = ElementContensDef[contenDefCnnt].chapterList.list.Count;
-										for (int chpterNo = 0; chpterNo < t; ++chpterNo)
+										int chapterCount = ElementContensDef[contenDefIndex].chapterList.list.Count;
+										for (int chapterNo = 0; chapterNo < chapterCount; ++chapterNo)
 										{
-											ChpterStartFrmae.Add(ElementContensDef[contenDefCnnt].chapterList.list[chpterNo].startFrame);
+											ChapterStartFrame.Add(ElementContensDef[contenDefIndex].chapterList.list[chapterNo].startFrame);
 										}
 									}
 
 									// MatchingId
 									ArrayList ArrMatchingId = new ArrayList();
-									if (null != ElementContensDef[contenDefCnnt].chapterList &&
-									    null != ElementContensDef[contenDefCnnt].chapterList.list)
+									if (null != ElementContensDef[contenDefIndex].chapterList &&
+									    null != ElementContensDef[contenDefIndex].chapterList.list)
 									{
-										int matchingIdCount = ElementContensDef[contenDefCnnt].chapterList.list.Count;
+										int matchingIdCount = ElementContensDef[contenDefIndex].chapterList.list.Count;
 
 										for (int eleIndex = 0; eleIndex < matchingIdCount; eleIndex++)
 										{
-											ArrMatchingId.Add(ElementContensDef[contenDefCnnt].chapterList.list[eleIndex].matchingId);
+											ArrMatchingId.Add(ElementContensDef[contenDefIndex].chapterList.list[eleIndex].matchingId);
 										}
 									}
 
 									// thumbnailFrame
 									ArrayList ArrThumbnailFrame = new ArrayList();
-									if (null != ElementContensDef[contenDefCnnt].chapterList &&
-										null != ElementContensDef[contenDefCnnt].chapterList.list)
+									if (null != ElementContensDef[contenDefIndex].chapterList &&
+										null != ElementContensDef[contenDefIndex].chapterList.list)
 									{
-										int thumbnailFrameCount = ElementContensDef[contenDefCnnt].chapterList.list.Count;
+										int thumbnailFrameCount = ElementContensDef[contenDefIndex].chapterList.list.Count;
 
 										for (int eleIndex = 0; eleIndex < thumbnailFrameCount; eleIndex++)
 										{
-											ArrThumbnailFrame.Add(ElementContensDef[contenDefCnnt].chapterList.list[eleIndex].thumbnailFrame);
+											ArrThumbnailFrame.Add(ElementContensDef[contenDefIndex].chapterList.list[eleIndex].thumbnailFrame);
 										}
 									}
 
 									if (false == m_ClickFlag)
 									{
-										bResAddContenDef = ElementDiscMenu.AddContenDef(ElementContensDef[contenDefCnnt].type, contenAtt, ChpterStartFrmae, ArrMatchingId, ArrThumbnailFrame);
+										bResAddContenDef = ElementDiscMenu.AddContenDef(ElementContensDef[contenDefIndex].type, contenAtt, ChapterStartFrame, ArrMatchingId, ArrThumbnailFrame);
 									}
 									else
 									{
-										bResAddContenDef = AddContenDef(ElementContensDef[contenDefCnnt].type, contenAtt, ChpterStartFrmae, ArrMatchingId, ArrThumbnailFrame);
+										bResAddContenDef = AddContenDef(ElementContensDef[contenDefIndex].type, contenAtt, ChapterStartFrame, ArrMatchingId, ArrThumbnailFrame);
 									}
 
 									if (false == bResAddContenDef)
@@ -581,7 +581,7 @@ namespace Bravenia.Logic.DiscPreview
 
 				DiscPreviewContenDef DiscContenDef = null;
 
-				int contenAttCount = StartFrame.Count;
+				int chapterCount = StartFrame.Count;
 
 				if (0 == string.Compare(m_movieType, Type.Trim()))
 				{
@@ -601,7 +601,7 @@ namespace Bravenia.Logic.DiscPreview
 					// The three chapter lists are built in parallel from the same chapter list, so
 					// they have equal length. StartFrame.Count therefore bounds the indexing into
 					// matchingId and thumbnailFrame.
-					for (int attrIndex = 0; attrIndex < contenAttCount; ++attrIndex)
+					for (int attrIndex = 0; attrIndex < chapterCount; ++attrIndex)
 					{
 						DiscPreviewChapter chapter = new DiscPreviewChapter();
 
@@ -660,9 +660,9 @@ namespace Bravenia.Logic.DiscPreview
 
 				// The content is added to the last command of the last sub option. This matches
 				// where AnalysisAndProcessPlayList has just placed the command in click mode.
-				int comarisonResultComm = m_pSubOptionList.Count - 1;
-				int SubOptionCommCnnt = m_pSubOptionList[comarisonResultComm].CommandList.Count;
-				m_pSubOptionList[comarisonResultComm].CommandList[SubOptionCommCnnt - 1]
+				int lastSubOptionIndex = m_pSubOptionList.Count - 1;
+				int nSubOptionCommCount = m_pSubOptionList[lastSubOptionIndex].CommandList.Count;
+				m_pSubOptionList[lastSubOptionIndex].CommandList[nSubOptionCommCount - 1]
 					.AddContenDef(DiscContenDef, Convert.ToString(Attributes[3]));
 			}
 			catch (System.Exception)
@@ -676,12 +676,12 @@ namespace Bravenia.Logic.DiscPreview
 		/// <summary>
 		/// Parts unit playContent addition
 		/// </summary>
-		/// <param name="discPreviewContenDef">Preview ContensDef data</param>
+		/// <param name="previewPlayContents">Preview play contents data</param>
 		/// <param name="parts">Parts</param>
 		/// <param name="CommandType">Command type</param>
 		/// <returns>True/False</returns>
 		[return: MarshalAs(UnmanagedType.U1)]
-		bool AddPartsPlayContents(PlayContents discPreviewContenDef, Parts parts, string CommandType)
+		bool AddPartsPlayContents(PlayContents previewPlayContents, Parts parts, string CommandType)
 		{
 			try
 			{
@@ -696,15 +696,15 @@ namespace Bravenia.Logic.DiscPreview
 
 					int contenMatchCount = contenMatch.Count;
 					
-					for (int tempIndex = 0; tempIndex < contenMatchCount; ++tempIndex)
+					for (int matchIndex = 0; matchIndex < contenMatchCount; ++matchIndex)
 					{
 						// Content-Data
-						ArrContensDef = discPreviewContenDef.ContentDef;
-						int contenAttCount = discPreviewContenDef.ContentDef.Count;
+						ArrContensDef = previewPlayContents.ContentDef;
+						int contenDefCount = previewPlayContents.ContentDef.Count;
 						
-						for (int index = 0; index < contenAttCount; ++index)
+						for (int index = 0; index < contenDefCount; ++index)
 						{
-							if (Convert.ToInt32(contenMatch[tempIndex]) == (int)ArrContensDef[index].ContentID)
+							if (Convert.ToInt32(contenMatch[matchIndex]) == (int)ArrContensDef[index].ContentID)
 							{
 								Bravenia.Utility.PartsContenDef partsContenDef = null;
 								{
@@ -714,13 +714,13 @@ namespace Bravenia.Logic.DiscPreview
 										partsContenDef = new PartsContenDefMovie();
 										if (null != ((DiscPreviewMovie)ArrContensDef[index]).ChaptersList)
 										{
-											int discPreviewContenDefCount = ((DiscPreviewMovie) ArrContensDef[index]).ChaptersList.Count;
-											for (int chpterIndex = 0; chpterIndex < discPreviewContenDefCount; ++chpterIndex)
+											int chapterCount = ((DiscPreviewMovie) ArrContensDef[index]).ChaptersList.Count;
+											for (int chapterIndex = 0; chapterIndex < chapterCount; ++chapterIndex)
 											{
 												// Create Chapter
-												((PartsContenDefMovie) partsContenDef).AddChapter(Convert.ToString(((DiscPreviewMovie) ArrContensDef[index]).ChaptersList[chpterIndex].StartFrame), 
-													((DiscPreviewMovie) ArrContensDef[index]).ChaptersList[chpterIndex].MatchingId, 
-													(Int64)((DiscPreviewMovie) ArrContensDef[index]).ChaptersList[chpterIndex].ThumbnailFrame);
+												((PartsContenDefMovie) partsContenDef).AddChapter(Convert.ToString(((DiscPreviewMovie) ArrContensDef[index]).ChaptersList[chapterIndex].StartFrame), 
+													((DiscPreviewMovie) ArrContensDef[index]).ChaptersList[chapterIndex].MatchingId, 
+													(Int64)((DiscPreviewMovie) ArrContensDef[index]).ChaptersList[chapterIndex].ThumbnailFrame);
 											}
 										}
 									}
@@ -779,7 +779,7 @@ namespace Bravenia.Logic.DiscPreview
 				{
 					foreach (Parts partsElement in parts.partsList)
 					{
-						AddPartsPlayContents(discPreviewContenDef, partsElement, CommandType);
+						AddPartsPlayContents(previewPlayContents, partsElement, CommandType);
 					}
 				}
 			}
@@ -792,13 +792,13 @@ namespace Bravenia.Logic.DiscPreview
 		/// <summary>
 		/// Parts unit Audio addition
 		/// </summary>
-		/// <param name="discPlayContents">Preview SlideShow data</param>
+		/// <param name="previewSlideShow">Preview SlideShow data</param>
 		/// <param name="parts">Parts</param>
 		/// <returns>True/False</returns>
 		[return: MarshalAs(UnmanagedType.U1)]
-		bool AddPartsAudio(DiscPreviewSlideShowInfo discPlayContents, Parts parts)
+		bool AddPartsAudio(DiscPreviewSlideShowInfo previewSlideShow, Parts parts)
 		{
-			if (null == discPlayContents)
+			if (null == previewSlideShow)
 				return false;
 			try
 			{
@@ -806,17 +806,17 @@ namespace Bravenia.Logic.DiscPreview
 				{
 					SlideShowInformation partsSlideShow = parts.commandData.playCommand.slideShow;
 
-					DiscPreviewAudio ArrAudio = null;
-					int discPreviewContenDefCount = discPlayContents.AudioList.Count;
-					for (int index = 0; index < discPreviewContenDefCount; ++index)
+					DiscPreviewAudio previewAudio = null;
+					int audioCount = previewSlideShow.AudioList.Count;
+					for (int index = 0; index < audioCount; ++index)
 					{
-						ArrAudio = discPlayContents.AudioList[index];
+						previewAudio = previewSlideShow.AudioList[index];
 						// This copies by position. It assumes the part's audio list has at least
 						// as many entries as the preview slideshow; if it has fewer, the index
 						// throws and the method returns false.
-						partsSlideShow.audioList[index].ContentPath = ArrAudio.ContentPath;
-						partsSlideShow.audioList[index].inPointFrame = (Int64)ArrAudio.InPointFrame;
-						partsSlideShow.audioList[index].outPointFrame = (Int64)ArrAudio.OutPointFrame;
+						partsSlideShow.audioList[index].ContentPath = previewAudio.ContentPath;
+						partsSlideShow.audioList[index].inPointFrame = (Int64)previewAudio.InPointFrame;
+						partsSlideShow.audioList[index].outPointFrame = (Int64)previewAudio.OutPointFrame;
 					}
 				}
 
@@ -824,7 +824,7 @@ namespace Bravenia.Logic.DiscPreview
 				{
 					foreach (Parts partsElement in parts.partsList)
 					{
-						AddPartsAudio(discPlayContents, partsElement);
+						AddPartsAudio(previewSlideShow, partsElement);
 					}
 				}
 			}
@@ -852,15 +852,15 @@ namespace Bravenia.Logic.DiscPreview
 				{
 					// Only the last sub option's commands are copied into the parts. That sub
 					// option was filled by the BuildupUIData call that ran just before.
-					int comarisonResult = subOptionCount - 1;
-					if (null != m_pSubOptionList[comarisonResult].CommandList)
+					int lastSubOptionIndex = subOptionCount - 1;
+					if (null != m_pSubOptionList[lastSubOptionIndex].CommandList)
 					{
-						int nSubOptionCommCount = m_pSubOptionList[comarisonResult].CommandList.Count;
+						int nSubOptionCommCount = m_pSubOptionList[lastSubOptionIndex].CommandList.Count;
 						if (nSubOptionCommCount > 0)
 						{
-							for (int subOptionIndex = 0; subOptionIndex < nSubOptionCommCount; ++subOptionIndex)
+							for (int commandIndex = 0; commandIndex < nSubOptionCommCount; ++commandIndex)
 							{
-								DiscPreviewCommand discSubCommand = m_pSubOptionList[comarisonResult].CommandList[subOptionIndex];
+								DiscPreviewCommand discSubCommand = m_pSubOptionList[lastSubOptionIndex].CommandList[commandIndex];
 
 								PlayContents playContents = null;
 								DiscPreviewSlideShowInfo sliderShow = null;
