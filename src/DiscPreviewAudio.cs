@@ -67,7 +67,7 @@ namespace Bravenia.Logic.DiscPreview
         /// from Dispose() rather than a finalizer, so subclasses that own resources can override
         /// it.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool t)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
         }
 

@@ -10,7 +10,7 @@ namespace Bravenia.Logic.DiscPreview
         /// and it stays at the enum default unless a subclass sets it.
         /// </summary>
         protected SourceType m_type;
-        private uint m_coitentID;
+        private uint m_contentID;
         private int m_playListID;
         private uint m_inPointframe;
         private uint m_outPointframe;
@@ -25,11 +25,11 @@ namespace Bravenia.Logic.DiscPreview
         {
             get
             {
-                return this.m_coitentID;
+                return this.m_contentID;
             }
             set
             {
-                this.m_coitentID = value;
+                this.m_contentID = value;
             }
         }
 

@@ -10,7 +10,7 @@ namespace Bravenia.Logic.DiscPreview
 
         private bool m_IsCalender = false;//记录当前是否需要填入Calender
         private const string m_Root = "Root";
-        private const string m_TopMeun = "TopMenu";
+        private const string m_TopMenu = "TopMenu";
         private const string m_PlayList = "PlayLists";
         private const string m_Calender = "Calender";
         private const string m_MapView = "MapView";
@@ -54,7 +54,7 @@ namespace Bravenia.Logic.DiscPreview
                 {
                     // Only the first TopMenu is kept. A later TopMenu matches no branch but still
                     // goes on to the list placement below.
-                    if (m_TopMeun == Element.MenuFolderType.Trim() && null == m_MenuFolderTop)
+                    if (m_TopMenu == Element.MenuFolderType.Trim() && null == m_MenuFolderTop)
                     {
                         m_MenuFolderTop = Element;
                     }
