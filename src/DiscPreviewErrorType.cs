@@ -1,7 +1,3 @@
-using System.Net.Sockets;
-using Bravenia.Utility;
-using Bravenia.Logic.DiscPreview;
-
 namespace Bravenia.Logic.DiscPreview
 {
 	public enum DiscPreviewErrorType
