@@ -192,11 +192,6 @@ namespace Bravenia.Logic.DiscPreview
                     }
 
                 // 段組タグであれば、グループタグとメニューフォルダ、カレンダーをGROUP化
-                if ( ElementMenu.m_type == m_CalenderType )
-                {							
-                        m_GroupType = true;
-                        m_MenuFolderType = MenuType.CALENDER;
-                }
                 // The child's type picks the list it joins and also overwrites this folder's own
                 // MenuFolderType, so the last child added decides how the folder is shown. A
                 // calendar child also marks the folder as a group, and that mark is never cleared.
